@@ -1,0 +1,99 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+// Each test plays a fresh Level1 from its first frame, as the program loads it.
+public class GameTests
+{
+    private readonly PlayerStats stats;
+    private readonly Enemy boss;
+    private readonly BatleManager battle;
+
+    static GameTests()
+    {
+        Level.AddScenes();
+    }
+
+    public GameTests()
+    {
+        SceneController.LoadSceneByIndex(0);
+        Engine.Step();
+        stats = Level.Player.GetComponent<PlayerStats>();
+        boss = Level.Boss.GetComponent<Enemy>();
+        battle = Object.FindFirstObjectByType<BatleManager>();
+    }
+
+    private static Vector3 Position => Level.Player.transform.position;
+
+    private static void Run(float seconds)
+    {
+        for (int i = 0; i < seconds * 50; i++)
+        {
+            Engine.Step();
+        }
+    }
+
+    private static void Press(KeyCode key)
+    {
+        Input.Press(key);
+        Engine.Step();
+    }
+
+    private static int Count<T>() => Engine.objects.Count(o => o.GetComponent<T>() != null);
+
+    [Fact]
+    public void PlayerRunsRightAndJumpsOnlyFromTheGround()
+    {
+        var body = Level.Player.GetComponent<Rigidbody2D>();
+        Press(KeyCode.Space);
+        Assert.True(body.linearVelocity.y < 0);
+        float x = Position.x;
+        Run(1);
+        Assert.Equal(5, Position.x - x, 1);
+        Press(KeyCode.Space);
+        Assert.Equal(10, body.linearVelocity.y);
+        Run(0.2f);
+        Press(KeyCode.Space);
+        Assert.True(body.linearVelocity.y < 8);
+        Run(2);
+        Assert.Equal(0, Position.y);
+        Press(KeyCode.Space);
+        Assert.Equal(10, body.linearVelocity.y);
+    }
+
+    [Fact]
+    public void EachSpawnerLeavesOneBuffAtItsPlace()
+    {
+        Assert.Equal(0, Count<BuffSpawner>());
+        var places = Engine.objects.Where(o => o.GetComponent<BuffManager>() != null).Select(o => (o.transform.position.x, o.transform.position.y));
+        Assert.Equal(new[] { (4f, 0f), (8f, 0f), (12f, 2.5f), (16f, 0f) }, places.OrderBy(p => p.x));
+    }
+
+    [Fact]
+    public void PickingUpABuffRaisesOneStatAndGrowsThePlayer()
+    {
+        Run(0.7f);
+        Assert.Equal(4, stats.GetHealth() + stats.GetShield() + stats.GetDamage());
+        Assert.Equal(1.03f, Level.Player.transform.localScale.x, 3);
+        Assert.Equal(new[] { $"x{stats.GetHealth()}", $"x{stats.GetShield()}", $"x{stats.GetDamage()}" },
+            new[] { Level.Health.text, Level.Shield.text, Level.Damage.text });
+        Assert.Equal(3, Count<BuffManager>());
+        Assert.Equal(1, Count<AutoDestroyAfterAnimation>());
+        Run(0.5f);
+        Assert.Equal(0, Count<AutoDestroyAfterAnimation>());
+        for (int i = 0; i < 40; i++)
+        {
+            stats.AddShield(1);
+        }
+        Assert.Equal(2f, Level.Player.transform.localScale.x);
+    }
+
+    [Fact]
+    public void HudShowsTheStartingStatsAndFollowsABoost()
+    {
+        Engine.Step();
+        Assert.Equal(new[] { "x2", "x0", "x1" }, new[] { Level.Health.text, Level.Shield.text, Level.Damage.text });
+        stats.AddDamage(1);
+        Assert.Equal("x2", Level.Damage.text);
+    }
+}
