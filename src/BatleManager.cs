@@ -94,7 +94,7 @@ public class BatleManager : MonoBehaviour
     private void EndBattle(bool playerWon)
     {
         isBattleActive = false;
-        if(playerController != null)
+        if(playerWon && playerController != null)
         {
             playerController.enabled = true;
         }

@@ -96,4 +96,94 @@ public class GameTests
         stats.AddDamage(1);
         Assert.Equal("x2", Level.Damage.text);
     }
+
+    [Fact]
+    public void BattleWonStopsThePlayerUntilTheBossFalls()
+    {
+        stats.AddDamage(10);
+        Run(4.5f);
+        Assert.Equal(0, boss.Health);
+        Assert.InRange(Position.x, 19, 19.5f);
+        Run(1.5f);
+        Assert.True(Level.VictoryPanel.activeSelf);
+        Assert.True(Position.x > 20);
+    }
+
+    [Fact]
+    public void BattleLostLeavesThePlayerWhereItFell()
+    {
+        battle.StartBattle(boss);
+        battle.StartBattle(boss);
+        Assert.Equal(3, boss.Health);
+        Run(4.5f);
+        Assert.True(Level.LossPanel.activeSelf);
+        float x = Position.x;
+        Run(1);
+        Assert.Equal(x, Position.x);
+    }
+
+    [Fact]
+    public void ShieldCutsTheBossHitAndNoHitHeals()
+    {
+        stats.AddHP(20);
+        stats.AddShield(5);
+        stats.TakeDamage(10);
+        Assert.Equal(14, stats.GetHealth(), 3);
+        stats.AddShield(18);
+        stats.TakeDamage(10);
+        Assert.Equal(13, stats.GetHealth(), 3);
+        stats.TakeDamage(-5);
+        boss.TakeDamage(0);
+        Assert.Equal(13, stats.GetHealth(), 3);
+        Assert.Equal(4, boss.Health);
+        boss.TakeDamage(10);
+        Assert.Equal(0, boss.Health);
+    }
+
+    [Fact]
+    public void EscapeFreezesRunningAndTheDuel()
+    {
+        Press(KeyCode.Escape);
+        float x = Position.x;
+        Run(1);
+        Assert.Equal(x, Position.x);
+        Assert.True(Level.PausePanel.activeSelf);
+        Assert.False(Level.ButtonPause.activeSelf);
+        Press(KeyCode.Escape);
+        Run(0.5f);
+        Assert.True(Position.x > x);
+        Assert.False(Level.PausePanel.activeSelf);
+        Assert.True(Level.ButtonPause.activeSelf);
+        battle.StartBattle(boss);
+        Press(KeyCode.Escape);
+        Run(3);
+        Assert.Equal(2, stats.GetHealth());
+        Press(KeyCode.Escape);
+        Run(1.1f);
+        Assert.Equal(1, stats.GetHealth());
+    }
+
+    [Fact]
+    public void ScenesRestartLoadNextAndQuit()
+    {
+        var first = Level.Player;
+        stats.AddHP(1);
+        SceneController.RestartScene();
+        Engine.Step();
+        Assert.False(first);
+        Assert.Equal("x2", Level.Health.text);
+        SceneController.LoadNextScene();
+        var last = Level.Player;
+        Assert.Equal(1, SceneController.GetCurrentSceneIndex());
+        Assert.Equal(6, Level.Boss.GetComponent<Enemy>().Health);
+        SceneController.LoadNextScene();
+        SceneController.LoadSceneByIndex(2);
+        Assert.Same(last, Level.Player);
+        SceneController.LoadSceneByName("Level1");
+        Assert.Equal(0, SceneController.GetCurrentSceneIndex());
+        bool quit = false;
+        Application.quitting += () => quit = true;
+        SceneController.QuitGame();
+        Assert.True(quit);
+    }
 }
