@@ -150,7 +150,7 @@ public class GameTests
         Assert.True(Level.PausePanel.activeSelf);
         Assert.False(Level.ButtonPause.activeSelf);
         Press(KeyCode.Escape);
-        Run(0.5f);
+        Run(0.2f);
         Assert.True(Position.x > x);
         Assert.False(Level.PausePanel.activeSelf);
         Assert.True(Level.ButtonPause.activeSelf);
