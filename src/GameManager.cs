@@ -8,7 +8,7 @@ public class GameManager : MonoBehaviour
     public static UnityEvent<bool> OnPauseGame = new UnityEvent<bool>();
 
     private Enemy boss;
-    private UIController uIController;
+    private UIController uiController;
 
     private bool isPause;
 
@@ -37,7 +37,7 @@ public class GameManager : MonoBehaviour
     {
         // The first Enemy found is taken as the boss.
         boss = FindFirstObjectByType<Enemy>();
-        uIController = FindFirstObjectByType<UIController>();
+        uiController = FindFirstObjectByType<UIController>();
     }
 
     private void Update()
@@ -69,10 +69,10 @@ public class GameManager : MonoBehaviour
 
     private void Win()
     {
-        uIController.SetVictoryPanel(true);
+        uiController.SetVictoryPanel(true);
     }
     private void Loss()
     {
-        uIController.SetLossyPanel(true);
+        uiController.SetLossPanel(true);
     }
 }

@@ -10,12 +10,12 @@ public class PlayerController : MonoBehaviour
     private BatleManager batleManager;
     private GameManager gameManager;
     private Rigidbody2D rb;
-    private AudioSource hitAuiduioFX;
+    private AudioSource hitAudioFX;
     private bool isGrounded;
 
     private void Awake()
     {
-        hitAuiduioFX = GetComponent<AudioSource>();
+        hitAudioFX = GetComponent<AudioSource>();
     }
 
     private void Start()
@@ -69,9 +69,9 @@ public class PlayerController : MonoBehaviour
         {
             animator.SetTrigger("isAttack");
             // Sound plays only when an animator is assigned.
-            if(hitAuiduioFX != null)
+            if(hitAudioFX != null)
             {
-                hitAuiduioFX.Play();
+                hitAudioFX.Play();
             }
         }
     }

@@ -71,11 +71,11 @@ public class PlayerStats : MonoBehaviour
             IncreaseScale();
         }
     }
-    public void AddHP(float helth)
+    public void AddHP(float health)
     {
-        if(helth > 0)
+        if(health > 0)
         {
-            currentHealth += helth;
+            currentHealth += health;
             IncreaseScale();
         }
     }

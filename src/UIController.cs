@@ -33,10 +33,10 @@ public class UIController : MonoBehaviour
         // Unity's bool check also fails for a destroyed object.
         if (playerStats)
         {
-            playerStats.OnStatsUp.AddListener(UPDTextUI);
+            playerStats.OnStatsUp.AddListener(UpdateTextUI);
         }
         // Fills the texts once so they show the starting stats before any boost.
-        UPDTextUI();
+        UpdateTextUI();
     }
 
     public void SetVictoryPanel(bool isActive)
@@ -46,7 +46,7 @@ public class UIController : MonoBehaviour
             victoryPanel.SetActive(isActive);
         }
     }
-    public void SetLossyPanel(bool isActive)
+    public void SetLossPanel(bool isActive)
     {
         if (lossPanel != null)
         {
@@ -70,7 +70,7 @@ public class UIController : MonoBehaviour
         }
     }
 
-    private void UPDTextUI()
+    private void UpdateTextUI()
     {
         if(playerStats == null)
         {
