@@ -80,15 +80,13 @@ public class BatleManager : MonoBehaviour
     private void PlayerAttack()
     {
         playerController.AnimAttack();
-        float damage = playerStats.GetDamage();
-        enemy.TakeDamage(damage);
+        enemy.TakeDamage(playerStats.GetDamage());
     }
 
     private void EnemyAttack()
     {
         enemy.AnimAttack();
-        float damage = enemy.Damage;
-        playerStats.TakeDamage(damage);
+        playerStats.TakeDamage(enemy.Damage);
     }
 
     private void EndBattle(bool playerWon)

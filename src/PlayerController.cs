@@ -87,8 +87,7 @@ public class PlayerController : MonoBehaviour
     private void MoveRight()
     {
         // Only x is overwritten each physics step, so gravity and jumps keep their vertical speed.
-        Vector2 velocity = new Vector2(moveSpeed, rb.linearVelocity.y);
-        rb.linearVelocity = velocity;
+        rb.linearVelocity = new Vector2(moveSpeed, rb.linearVelocity.y);
     }
 
     private void Jump()
